@@ -373,7 +373,22 @@ public class DataManager
     //광고 관련
     public void ShowRewardedAd()
     {
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = HandleShowResult });
+    }
 
+    // AskAD stopped time and AfterAD does not restore it, so a watched ad sets it back here.
+    private void HandleShowResult(ShowResult result)
+    {
+        GameManager gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
+        if (result == ShowResult.Finished)
+        {
+            Time.timeScale = 1;
+            gameManager.AfterAD();
+        }
+        else
+        {
+            gameManager.ChangeComing();
+        }
     }
 
     //get,set------------------------------------------------------------

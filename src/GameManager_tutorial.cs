@@ -419,7 +419,7 @@ public class GameManager_tutorial : MonoBehaviour
         {
             Debug.Log("2");
 
-            if (nowTileType == TILETYPE.EMPTY)
+            if (nowTileType == TILETYPE.NOTHING)
             {
                 if (nowKeyState == KEYSTATE.MIDDLE)
                 {
@@ -795,7 +795,7 @@ public class GameManager_tutorial : MonoBehaviour
         nowControlState = CONTROLSTATE.AFTERBOUNCE;
         yield return new WaitForSeconds(0.035f);
 
-        if (nowTileType == TILETYPE.EMPTY && nowTileIndexWhenControl != 21)
+        if (nowTileType == TILETYPE.NOTHING && nowTileIndexWhenControl != 21)
         {
             this.SM.Seeding.Play();
 

@@ -70,6 +70,8 @@ public class TitleManager : MonoBehaviour {
 		GooglePlayManager.Instance.LoadLeaderBoards();
 		GooglePlayManager.Instance.LoadAchievements ();
 
+		GooglePlayManager.ActionScoreSubmited += OnScoreSubmited;
+
 		if (DataManager.getInstance.isMute) {
 			muteSpriteObject.sprite = muteSprite;
 		} else if (!DataManager.getInstance.isMute) {
