@@ -186,6 +186,11 @@ public class TitleManager : MonoBehaviour {
 		Debug.Log("Score Submit Result for leaderboard " + leadrboardName + " :" + message);
 	}
 
+	// The score handler stays for every submission, so it goes with the title that added it.
+	void OnDestroy () {
+		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
+	}
+
 	void Update () {
         if(Input.GetKeyDown(KeyCode.Escape)) {
 			ExitPopUpActive ();

@@ -579,7 +579,7 @@ namespace UnityEngine
         /// <summary>Back to a device switched on: no objects, time 0, and the prefs of the file (or none).</summary>
         public static void Reset(string prefsFile)
         {
-            scene.Clear();
+            Destroy(scene.Concat(kept).ToList());
             kept.Clear();
             coroutines.Clear();
             invokes.Clear();
@@ -897,6 +897,17 @@ namespace UnityEngine
             LoadPendingScene();
         }
 
+        static void Destroy(List<GameObject> objects)
+        {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+                go.components.Where(c => c.awoken).ToList().ForEach(c => Call(c, "OnDestroy"));
+            }
+            objects.Clear();
+        }
+
         static void LoadPendingScene()
         {
             if (pendingScene < 0)
@@ -905,12 +916,7 @@ namespace UnityEngine
             }
             int index = pendingScene;
             pendingScene = -1;
-            foreach (GameObject go in scene)
-            {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
-            }
-            scene.Clear();
+            Destroy(scene);
             loadedScene = index;
             Print("scene " + index + " loaded");
             building = true;
