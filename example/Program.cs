@@ -61,6 +61,21 @@ public static class Commands
         }
     }
 
+    // Enum values by name, a Vector3 as x,y,z, the rest as invariant text.
+    static object Parse(string text, Type type)
+    {
+        if (type.IsEnum)
+        {
+            return Enum.Parse(type, text);
+        }
+        if (type == typeof(Vector3))
+        {
+            float[] xyz = text.Split(',').Select(part => float.Parse(part, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz[2]);
+        }
+        return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+    }
+
     static void Call(string target, string[] args)
     {
         string[] parts = target.Split('.');
@@ -75,9 +90,7 @@ public static class Commands
         {
             throw new ArgumentException("no public " + parts[0] + "." + parts[1] + " taking " + args.Length + " arguments");
         }
-        object[] values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
-            ? Enum.Parse(p.ParameterType, args[i])
-            : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        object[] values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
         EngineHost.Tap(() =>
         {
             object result = method.Invoke(component, values);

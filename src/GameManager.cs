@@ -852,6 +852,9 @@ public class GameManager : MonoBehaviour
         {
             scarecrowAnimator.SetBool("JumpForward", false);
             comingExpressNum = 0;
+            // Cleared before the harvest, so that a chained hop that CalMove starts below keeps
+            // isMove until it lands.
+            isMove = false;
             if (nowMap.typeTile[nowTileIndex] == TILETYPE.TREE || nowMap.typeTile[nowTileIndex] == TILETYPE.STAGE)
             {
                 SM.Oasis.Play();
@@ -964,7 +967,6 @@ public class GameManager : MonoBehaviour
 
 
             }
-            isMove = false;
 
 
         }
@@ -1267,6 +1269,7 @@ public class GameManager : MonoBehaviour
             nowMapIndex--;
         }
         nowMap = mapList[nowMapIndex];
+        nowLevel = nowMap.stageNum; //한 칸마다 얻는 점수는 현재 맵단계
         SetTurnTile(nowMap.turnTile, ref turnTile);
 
 
