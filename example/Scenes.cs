@@ -12,6 +12,7 @@ public static class Scenes
     {
         EngineHost.RegisterScene(0, Title);
         EngineHost.RegisterScene(1, Game);
+        EngineHost.RegisterScene(2, Tutorial);
         EngineHost.RegisterScene(3, Opening);
     }
 
@@ -128,22 +129,53 @@ public static class Scenes
         game.animationSpeed = 1.3f;
         game.nowMap = Map(FirstMap, 1, true, Vector3.zero);
         game.nowMap.tag = "FirstMap";
-        game.mapLevel1 = Prefabs(Level1, 1);
-        game.mapLevel2 = Prefabs(Level2, 2);
-        game.mapLevel3 = Prefabs(Level3, 3);
-        game.mapLevel4 = Prefabs(Level4, 4);
-        game.mapLevel5 = Prefabs(Level5, 5);
-        game.mapLevel1Prob = new int[] { 50, 50 };
-        game.mapLevel2Prob = new int[] { 60, 40 };
-        game.mapLevel3Prob = new int[] { 50, 50 };
-        game.mapLevel4Prob = new int[] { 70, 30 };
-        game.mapLevel5Prob = new int[] { 50, 50 };
-        game.levelMapCount = new int[] { 3, 5, 7, 9, 10000 };
+        Levels(game);
+    }
+
+    static void Tutorial()
+    {
+        Stage();
+        Make("TutorialPanel");
+        Make<Text>("TutorialText");
+        Make<TouchUI>("TutorialLeft").tag = "BeforeBtn";
+        Make<TouchUI>("TutorialMiddle");
+        Make<TouchUI>("TutorialRight").tag = "NextBtn";
+        GameManager_tutorial tutorial = Make<GameManager_tutorial>("GameManager");
+        tutorial.isTutorial = true;
+        tutorial.animationSpeed = 1.3f;
+        tutorial.nowMap = Map(TutorialMap, 1, false, Vector3.zero);
+        tutorial.nowMap.tag = "FirstMap";
+        // The way home's keys: from tile 13 on the path runs across (isWidth), and at the turns
+        // below the other key raises the way.
+        tutorial.nowMap.turnTile = new int[] { 4, 9, 12, 13, 14, 15, 17 };
+        for (int i = 13; i < TutorialMap.Length; i++)
+        {
+            tutorial.nowMap.tileInfo[i].isWidth = true;
+        }
+        Levels(tutorial);
+    }
+
+    /// <summary>The level prefabs, their weights and the map counts, on either manager.</summary>
+    static void Levels(MonoBehaviour manager)
+    {
+        string[][] layouts = { Level1, Level2, Level3, Level4, Level5 };
+        int[][] weights = { new int[] { 50, 50 }, new int[] { 60, 40 }, new int[] { 50, 50 }, new int[] { 70, 30 }, new int[] { 50, 50 } };
+        for (int level = 1; level <= 5; level++)
+        {
+            manager.GetType().GetField("mapLevel" + level).SetValue(manager, Prefabs(layouts[level - 1], level));
+            manager.GetType().GetField("mapLevel" + level + "Prob").SetValue(manager, weights[level - 1]);
+        }
+        manager.GetType().GetField("levelMapCount").SetValue(manager, new int[] { 3, 5, 7, 9, 10000 });
     }
 
     // The maps, a letter a tile: N empty sand, L and R the arrows where the path turns, S an oasis,
     // O a circle, C a COMING tile.
     public const string FirstMap = "NNNNLNNSNNRNN";
+    // Read off GameManager_tutorial: its stops ask for sand at 1-3, the LEFT arrow at 4, oases at
+    // 5-7, the RIGHT arrow at 8, oases at 9-10 (the fifth drink starts fever), sand that fever
+    // plants up to 23 and the COMING tile at 24. The arrows and the circle at 12, 14 and 17 are
+    // passed in fever and end the runs of trees that the way home takes in one go.
+    public const string TutorialMap = "NNNNLSSSRSSNRNLNNONNNNNNCNNNNNN";
     public static readonly string[] Level1 = { "NNLNNSNNRNN", "NSNNRNNNLNNN" };
     public static readonly string[] Level2 = { "NNONLNSSNRNN", "NRNNNLNSNN" };
     public static readonly string[] Level3 = { "NNLNCNRNSNN", "NSNRNNLNNONNN" };

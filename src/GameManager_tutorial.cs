@@ -1005,6 +1005,9 @@ public class GameManager_tutorial : MonoBehaviour
                 this.isTutorialComingRight = true;
                 this.scarecrowAnimator.SetBool("JumpForward", false);
                 this.comingExpressNum = 0;
+                // Cleared before the harvest, so that a chained hop that CalMove starts below
+                // keeps isMove until it lands.
+                this.isMove = false;
                 if (nowMap.typeTile[nowTileIndex] == TILETYPE.TREE || nowMap.typeTile[nowTileIndex] == TILETYPE.STAGE)
                 {
                     this.SM.Oasis.Play();
@@ -1042,6 +1045,7 @@ public class GameManager_tutorial : MonoBehaviour
                         else
                         {
                             animationSpeed = 1.8f;
+                            StartCoroutine(TutorialStop());
                         }
                     }
                     else if (nowTileIndex != 0)
@@ -1055,6 +1059,7 @@ public class GameManager_tutorial : MonoBehaviour
                         else
                         {
                             animationSpeed = 1.8f;
+                            StartCoroutine(TutorialStop());
                         }
                     }
                     else if (nowTileIndex == 0 && ((MonoBehaviour)nowMap).tag == ("FirstMap"))
@@ -1077,7 +1082,6 @@ public class GameManager_tutorial : MonoBehaviour
 
                     StartCoroutine(TutorialStop());
                 }
-                this.isMove = false;
             }
         }
 
@@ -1219,6 +1223,7 @@ public class GameManager_tutorial : MonoBehaviour
                         this.TutorialPlay();
                         comingExpressNum += 1;
                         ExpressTile(false, comingExpressNum);
+                        StartCoroutine(TutorialStop());
 
                         // These indices mark where the tutorial's reverse path stops taking
                         // direction input.
@@ -1255,6 +1260,7 @@ public class GameManager_tutorial : MonoBehaviour
                         this.TutorialPlay();
                         comingExpressNum += 1;
                         ExpressTile(false, comingExpressNum);
+                        StartCoroutine(TutorialStop());
 
                         if (comingTileIndex == 23 || comingTileIndex == 21 || comingTileIndex == 17 || comingTileIndex == 15 || comingTileIndex == 14 || comingTileIndex == 12 || comingTileIndex == 8 || comingTileIndex == 4)
                         {
@@ -1291,6 +1297,7 @@ public class GameManager_tutorial : MonoBehaviour
                         this.TutorialPlay();
                         comingExpressNum += 1;
                         ExpressTile(false, comingExpressNum);
+                        StartCoroutine(TutorialStop());
 
                         if (comingTileIndex == 23 || comingTileIndex == 21 || comingTileIndex == 17 || comingTileIndex == 15 || comingTileIndex == 14 || comingTileIndex == 12 || comingTileIndex == 8 || comingTileIndex == 4)
                         {
@@ -1321,6 +1328,7 @@ public class GameManager_tutorial : MonoBehaviour
                         this.TutorialPlay();
                         comingExpressNum += 1;
                         ExpressTile(false, comingExpressNum);
+                        StartCoroutine(TutorialStop());
 
                         if (comingTileIndex == 23 || comingTileIndex == 21 || comingTileIndex == 17 || comingTileIndex == 15 || comingTileIndex == 14 || comingTileIndex == 12 || comingTileIndex == 8 || comingTileIndex == 4)
                         {
