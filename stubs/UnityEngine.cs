@@ -328,7 +328,6 @@ namespace UnityEngine
         internal bool done;
         internal int resumeFrame;
         internal double resumeTime;
-        internal Coroutine awaited;
     }
 
     public struct Vector3
@@ -517,14 +516,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
+        // Animation is not played here.
         public void SetTrigger(string name) { }
 
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-        }
+        public void SetBool(string name, bool value) { }
     }
 
     public class AudioSource : Behaviour
@@ -835,20 +831,7 @@ namespace UnityEngine
             }
             object current = coroutine.routine.Current;
             coroutine.resumeFrame = Time.frameCount + 1;
-            coroutine.resumeTime = 0;
-            coroutine.awaited = null;
-            if (current is WaitForSeconds)
-            {
-                coroutine.resumeTime = Time.scaledClock + ((WaitForSeconds)current).seconds - 1e-6;
-            }
-            else if (current is Coroutine)
-            {
-                coroutine.awaited = (Coroutine)current;
-            }
-            else if (current is IEnumerator)
-            {
-                coroutine.awaited = StartCoroutine(coroutine.owner, (IEnumerator)current, null);
-            }
+            coroutine.resumeTime = current is WaitForSeconds ? Time.scaledClock + ((WaitForSeconds)current).seconds - 1e-6 : 0;
         }
 
         static void Frame()
@@ -878,8 +861,7 @@ namespace UnityEngine
                 {
                     coroutine.done = true;
                 }
-                if (!coroutine.done && Time.frameCount >= coroutine.resumeFrame && Time.scaledClock >= coroutine.resumeTime
-                    && (coroutine.awaited == null || coroutine.awaited.done))
+                if (!coroutine.done && Time.frameCount >= coroutine.resumeFrame && Time.scaledClock >= coroutine.resumeTime)
                 {
                     Step(coroutine);
                 }
