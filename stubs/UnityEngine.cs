@@ -102,11 +102,6 @@ namespace UnityEngine
             components.Add(component);
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
         public Component AddComponent(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type, true);
@@ -395,7 +390,6 @@ namespace UnityEngine
         internal static int frameCount;
 
         public static float deltaTime { get { return frameTime * timeScale; } }
-        public static float time { get { return (float)scaledClock; } }
     }
 
     public static class Debug
