@@ -60,6 +60,8 @@ public class TitleManager : MonoBehaviour {
 		scarecrowAnimator = scarecrow.GetComponent<Animator>();
 		bestScore.text = "BEST " + DataManager.getInstance.bestScore.ToString();
 
+		GooglePlayManager.ActionScoreSubmited += OnScoreSubmited;
+
 		// Both handlers unsubscribe themselves on the first result, so each fires once for each
 		// time the title is loaded.
 		GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
@@ -69,8 +71,6 @@ public class TitleManager : MonoBehaviour {
 		GooglePlayManager.ActionLeaderboardsLoaded += OnLeaderBoardsLoaded;
 		GooglePlayManager.Instance.LoadLeaderBoards();
 		GooglePlayManager.Instance.LoadAchievements ();
-
-		GooglePlayManager.ActionScoreSubmited += OnScoreSubmited;
 
 		if (DataManager.getInstance.isMute) {
 			muteSpriteObject.sprite = muteSprite;

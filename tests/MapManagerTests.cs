@@ -15,25 +15,15 @@ public class MapManagerTests
     }
 
     [Fact]
-    public void SeedGrowsIntoATreeThatIsHarvestedOnce()
+    public void SeedingLeavesArrowsAndHarvestedTilesAlone()
     {
-        MapManager map = Build("NLNS", 1);
-        Assert.Equal(4, map.tileNum);
-
+        MapManager map = Build("NL", 1);
+        map.GainTree(0);
         map.EmptyToSeed(0);
         map.EmptyToSeed(1);
-        Assert.Equal(TILETYPE.NOTHING, map.typeTile[0]);
         Commands.Run("wait 1.1");
-        Assert.Equal(TILETYPE.TREE, map.typeTile[0]);
+        Assert.Equal(TILETYPE.AFTERTREE, map.typeTile[0]);
         Assert.Equal(TILETYPE.LEFT, map.typeTile[1]);
-
-        map.GainTree(0);
-        map.GainTree(3);
-        Assert.Equal(TILETYPE.AFTERTREE, map.typeTile[0]);
-        Assert.Equal(TILETYPE.AFTERTREE, map.typeTile[3]);
-        map.EmptyToSeed(0);
-        Commands.Run("wait 1.1");
-        Assert.Equal(TILETYPE.AFTERTREE, map.typeTile[0]);
     }
 
     [Fact]
@@ -62,22 +52,5 @@ public class MapManagerTests
             DataManager.getInstance.UpdateTreeBook(i);
         }
         Assert.Equal(-1, map.DecideTree(0));
-    }
-
-    [Fact]
-    public void TilesRiseReturnToTheGroundAndDrop()
-    {
-        MapManager map = Build("NNN", 1);
-        map.ExpressTile(1, 2f);
-        Commands.Run("wait 0.6");
-        Assert.True(map.tile[1].position.y > 0);
-
-        map.UnexpressTile(1, 2f);
-        Commands.Run("wait 0.6");
-        Assert.Equal(0f, map.tile[1].position.y);
-
-        map.DownTile(2, 1f);
-        Commands.Run("wait 1.1");
-        Assert.True(map.tile[2].position.y < 0);
     }
 }

@@ -105,7 +105,7 @@ public class TitleTests
 
         // The board now exists, so the next title submits the best score once it has loaded.
         Play.Launch(0, prefs);
-        Assert.True(Play.Saw("score 77 submitted"));
+        Assert.True(Play.Saw("Score Submit Result for leaderboard YOUR_LEADERBOARD_ID :submitted 77"));
     }
 
     [Fact]
