@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -101,7 +102,9 @@ public class TitleTests
         Play.Run("wait 3.5", "call TitleManager.ShowLeaderBoard");
         Assert.True(Play.Saw("score 77 submitted to YOUR_LEADERBOARD_ID"));
         Assert.True(Play.Saw("leaderboard UI shown"));
-        Assert.Single(Play.Lines, line => line.Contains("Score Submit Result for leaderboard YOUR_LEADERBOARD_ID"));
+        // An earlier test may have made the board, and then the load submits too: each
+        // submission logs its result once.
+        Assert.Equal(Play.Lines.Count(line => line.Contains("submitted to")), Play.Lines.Count(line => line.Contains("Score Submit Result for leaderboard YOUR_LEADERBOARD_ID")));
 
         // The board now exists, so the next title submits the best score once it has loaded.
         Play.Launch(0, prefs);
