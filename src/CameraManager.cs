@@ -23,7 +23,7 @@ public class CameraManager : MonoBehaviour
         mainCamera = this.transform.GetChild(0).gameObject;
         mainCameraScript = mainCamera.GetComponent<Camera>();
 
-        beforeDragPosition = this.transform.position;
+        beforeDragPosition = this.transform.localPosition;
 
     }
 

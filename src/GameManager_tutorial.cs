@@ -661,7 +661,7 @@ public class GameManager_tutorial : MonoBehaviour
 
             DownTile(0);
 
-            if (this.nowTileIndexWhenControl == this.nowTileIndex)
+            if (this.nowTileIndexWhenControl == this.nowTileIndex && this.nowMapIndexWhenControl == this.nowMapIndex)
             {
                 nowGameState = GAMESTATE.GAMEOVER;
                 GameClear();
@@ -1231,23 +1231,24 @@ public class GameManager_tutorial : MonoBehaviour
                         {
                             isTutorialComingRight = false;
                         }
-                    }
-                    if (isTutorialComingRight == true)
-                    {
-                        if (isFirstTileOfMap == true)
+
+                        if (isTutorialComingRight == true)
                         {
-                            Debug.Log("호이짜1");
-                            comingMapIndex -= 1;
-                            comingTileIndex = this.mapList[comingMapIndex].tileNum - 1;
-                        }
-                        else
-                        {
-                            Debug.Log("호이짜2");
-                            // Keeps the coming cursor in place at these indices, so the next press
-                            // checks the same tile again.
-                            if (comingTileIndex != 12 && comingTileIndex != 24 && comingTileIndex != 23 && comingTileIndex != 21)
+                            if (isFirstTileOfMap == true)
                             {
-                                comingTileIndex -= 1;
+                                Debug.Log("호이짜1");
+                                comingMapIndex -= 1;
+                                comingTileIndex = this.mapList[comingMapIndex].tileNum - 1;
+                            }
+                            else
+                            {
+                                Debug.Log("호이짜2");
+                                // Keeps the coming cursor in place at these indices, so the next
+                                // press checks the same tile again.
+                                if (comingTileIndex != 12 && comingTileIndex != 24 && comingTileIndex != 23 && comingTileIndex != 21)
+                                {
+                                    comingTileIndex -= 1;
+                                }
                             }
                         }
                     }
@@ -1266,22 +1267,22 @@ public class GameManager_tutorial : MonoBehaviour
                         {
                             isTutorialComingRight = false;
                         }
-                    }
 
-                    if (isTutorialComingRight == true)
-                    {
-                        if (isFirstTileOfMap == true)
+                        if (isTutorialComingRight == true)
                         {
-                            Debug.Log("호이짜3");
-                            comingMapIndex -= 1;
-                            comingTileIndex = this.mapList[comingMapIndex].tileNum - 1;
-                        }
-                        else
-                        {
-                            Debug.Log("호이짜4");
-                            if (comingTileIndex != 12 && comingTileIndex != 4 && comingTileIndex != 24 && comingTileIndex != 23)
+                            if (isFirstTileOfMap == true)
                             {
-                                comingTileIndex -= 1;
+                                Debug.Log("호이짜3");
+                                comingMapIndex -= 1;
+                                comingTileIndex = this.mapList[comingMapIndex].tileNum - 1;
+                            }
+                            else
+                            {
+                                Debug.Log("호이짜4");
+                                if (comingTileIndex != 12 && comingTileIndex != 4 && comingTileIndex != 24 && comingTileIndex != 23)
+                                {
+                                    comingTileIndex -= 1;
+                                }
                             }
                         }
                     }

@@ -34,8 +34,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void PlayBgm() {
-		// The title music is not restarted while it is already playing, since this object survives
-		// scene loads. In game music is restarted on every call.
+		// The title music is not restarted while it is already playing. In game music is restarted
+		// on every call.
 		if (isTitle && !DataManager.getInstance.isMute && !TitleBgm.isPlaying) {
 			TitleBgm.Play ();
 		} else if(!isTitle && !DataManager.getInstance.isMute){

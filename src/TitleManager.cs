@@ -79,8 +79,8 @@ public class TitleManager : MonoBehaviour {
 		}
 
 		soundManager =  GameObject.Find ("SoundManager").GetComponent<SoundManager> ();
-		// Keeps the sound manager alive across scenes so the title music is not cut off when a
-		// scene loads.
+		// Keeps the sound manager alive across scenes; OnDestroy releases it when the title goes,
+		// so its music does not play on over the next scene.
 		DontDestroyOnLoad (soundManager);
 	}
 
@@ -186,9 +186,11 @@ public class TitleManager : MonoBehaviour {
 		Debug.Log("Score Submit Result for leaderboard " + leadrboardName + " :" + message);
 	}
 
-	// The score handler stays for every submission, so it goes with the title that added it.
+	// The score handler stays for every submission, so it goes with the title that added it,
+	// as does the sound manager kept across scenes.
 	void OnDestroy () {
 		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
+		Destroy (soundManager.gameObject);
 	}
 
 	void Update () {

@@ -82,9 +82,8 @@ public class TreeBook : MonoBehaviour {
     }
     public void UnActiveTreeBook() {
         treeBookObject.transform.DOScale(new Vector3(0, 0, 0), 0.1f);
-        panelImage.DOFade(0.0f, 0.1f);
-		// The panel is deactivated straight away, so the 0.1 second fade does not show.
-		panelImage.gameObject.SetActive (false);
+        // The panel is deactivated once its 0.1 second fade has played.
+        panelImage.DOFade(0.0f, 0.1f).OnComplete(() => panelImage.gameObject.SetActive (false));
     }
 
     public void TreeClick(int index) {

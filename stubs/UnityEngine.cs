@@ -44,6 +44,11 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
             EngineHost.Keep(go.transform.root.gameObject);
         }
+
+        public static void Destroy(Object obj)
+        {
+            EngineHost.Drop(obj as GameObject ?? ((Component)obj).gameObject);
+        }
     }
 
     public class GameObject : Object
@@ -517,8 +522,9 @@ namespace UnityEngine
         public float volume = 1f;
         bool playing;
 
-        // A one-shot sound has no length here, so only a looping one stays playing.
-        public bool isPlaying { get { return playing && loop; } }
+        // A one-shot sound has no length here, so only a looping one stays playing, until it is
+        // destroyed.
+        public bool isPlaying { get { return playing && loop && !destroyed; } }
 
         public void Play()
         {
@@ -668,6 +674,11 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             scene.Add(go);
+        }
+
+        internal static void Drop(GameObject root)
+        {
+            Destroy(Tree(root).Where(go => scene.Remove(go) | kept.Remove(go)).ToList());
         }
 
         internal static void Keep(GameObject root)
@@ -869,7 +880,7 @@ namespace UnityEngine
 
         static void Destroy(List<GameObject> objects)
         {
-            foreach (GameObject go in objects)
+            foreach (GameObject go in objects.ToList())
             {
                 go.destroyed = true;
                 go.components.ForEach(c => c.destroyed = true);

@@ -228,13 +228,16 @@ public class GameRunTests
     {
         TurnHomeOnFirstMap();
         Play.Run("wait 2");
-        for (int i = 0; i < 20 && GameManager.nowGameState == GAMESTATE.COMING; i++)
+        // The whole way from tile 9 at once, and a tap more on the start tile, where there is
+        // nothing left to raise.
+        for (int i = 0; i < 10; i++)
         {
             Play.Raise();
-            Play.Run("call GameManager.ComingPlayerMove");
-            Play.Settle();
-            Play.Run("wait 0.1");
         }
+        Assert.Equal(9, Game.comingExpressNum);
+        Play.Run("call GameManager.ComingPlayerMove");
+        Play.Settle();
+        Play.Run("wait 0.1");
         Assert.Equal(GAMESTATE.GAMECLEAR, GameManager.nowGameState);
         Assert.Equal(0, Game.nowTileIndex);
         Assert.NotNull(GameObject.Find("ClearBonus"));

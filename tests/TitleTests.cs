@@ -123,13 +123,17 @@ public class TitleTests
     public void StartGameJumpsFadesAndLoadsTheGame()
     {
         Play.Launch(0, Play.NewPrefsFile("IsFirst=1"));
-        Play.Run("wait 4", "call TitleManager.StartGame", "wait 0.5");
+        Play.Run("wait 4");
+        SoundManager titleSounds = EngineHost.Find<SoundManager>();
+        Assert.True(titleSounds.TitleBgm.isPlaying);
+        Play.Run("call TitleManager.StartGame", "wait 0.5");
         Assert.True(Play.Saw("sound Jumping"));
         Assert.True(Play.Saw("Fade fades to 1.0"));
         Assert.Equal(0, EngineHost.loadedScene);
         Assert.NotEqual(0f, Title.scarecrow.transform.position.z);
         Play.Run("wait 0.5");
         Assert.Equal(1, EngineHost.loadedScene);
+        Assert.False(titleSounds.TitleBgm.isPlaying);
     }
 
     [Fact]

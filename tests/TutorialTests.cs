@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +26,7 @@ public class TutorialTests
     [Fact]
     public void EachStopShowsItsTextAndArrowAndOnlyItsKeyGoesOnToTheClear()
     {
-        Play.Launch(2, Play.NewPrefsFile("IsFirst=1"), "ja_JP.UTF-8");
+        Play.Launch(2, Play.NewPrefsFile("IsFirst=1"));
         StringBuilder arrows = new StringBuilder();
         List<int> texts = new List<int>();
         int stops = 0;
@@ -42,7 +43,10 @@ public class TutorialTests
             if (GameObject.Find("TutorialPanel") != null)
             {
                 texts.Add(Tutorial.tutorialTextIndex - 1);
-                Assert.Equal(DataManager.getInstance.lang_Tutorial[1, texts.Last()], Tutorial.tutorialText.text);
+                Assert.Equal(DataManager.getInstance.lang_Tutorial[3, texts.Last()], Tutorial.tutorialText.text);
+                // A text that names a button comes with the arrow at that button.
+                Match named = Regex.Match(Tutorial.tutorialText.text, "(left|right|middle) button|button on the (left|right)");
+                Assert.True(!named.Success || arrow == (named.Groups[1].Value + named.Groups[2].Value).Substring(0, 1).ToUpper(), Tutorial.tutorialText.text);
             }
 
             // A wrong key at the first stop out and the first stop home: nothing moves on.
