@@ -1084,7 +1084,8 @@ public class GameManager : MonoBehaviour
 
 
 
-        // On tile 0 of map 0 the way home is raised to its start, so a tap has nothing left to raise.
+        // On tile 0 of map 0 the way home is raised to its start, so a tap has nothing left to
+        // raise.
         if (!isMove && !(comingMapIndex == 0 && comingTileIndex == 0))
         {
             bool isTurn = false;

@@ -880,7 +880,7 @@ namespace UnityEngine
 
         static void Destroy(List<GameObject> objects)
         {
-            foreach (GameObject go in objects.ToList())
+            foreach (GameObject go in objects)
             {
                 go.destroyed = true;
                 go.components.ForEach(c => c.destroyed = true);
