@@ -1035,9 +1035,9 @@ public class GameManager : MonoBehaviour
             // 4, leaving 2 for the next map.
             if (remainDice >= nowMap.tileNum - nowTileIndex)
             {
-                int tmepEndDis = nowMap.tileNum - nowTileIndex;
+                int tmpEndDis = nowMap.tileNum - nowTileIndex;
 
-                GoingPlayerMove(nowMap.tileNum - 1, true, (tmepEndDis));
+                GoingPlayerMove(nowMap.tileNum - 1, true, tmpEndDis);
             }
             else
             {
@@ -1052,9 +1052,9 @@ public class GameManager : MonoBehaviour
             // and uses nowTileIndex + 1 tiles. One of those is the step onto the previous map.
             if (comingExpressNum > nowTileIndex)
             {
-                int tmepEndDis = nowTileIndex + 1;
+                int tmpEndDis = nowTileIndex + 1;
 
-                ComingPlayerMove(0, true, (tmepEndDis));
+                ComingPlayerMove(0, true, tmpEndDis);
             }
             else
             {
