@@ -1034,7 +1034,7 @@ public class GameManager_tutorial : MonoBehaviour
                     // After landing on a tree, if the tile behind is also a tree or stage, it uses
                     // speed 5, adds one to the remaining step count and keeps hopping. That chains
                     // through runs of trees.
-                    if (nowTileIndex == 0 && (((MonoBehaviour)nowMap).tag != ("FirstMap")))
+                    if (nowTileIndex == 0 && nowMap.tag != "FirstMap")
                     {
                         if (mapList[nowMapIndex - 1].typeTile[mapList[nowMapIndex - 1].tileNum - 1] == TILETYPE.TREE || mapList[nowMapIndex - 1].typeTile[mapList[nowMapIndex - 1].tileNum - 1] == TILETYPE.STAGE)
                         {
@@ -1062,7 +1062,7 @@ public class GameManager_tutorial : MonoBehaviour
                             StartCoroutine(TutorialStop());
                         }
                     }
-                    else if (nowTileIndex == 0 && ((MonoBehaviour)nowMap).tag == ("FirstMap"))
+                    else if (nowTileIndex == 0 && nowMap.tag == "FirstMap")
                     {
 
                     }
@@ -1071,7 +1071,7 @@ public class GameManager_tutorial : MonoBehaviour
                 {
                     // The tag literal here is spelled differently from the "FirstMap" used above,
                     // so this test is true whatever nowMap's tag is.
-                    if ((((MonoBehaviour)nowMap).tag != ("FisrtMap")) && nowTileIndex != 0 )
+                    if (nowMap.tag != "FisrtMap" && nowTileIndex != 0)
                     {
                         this.SM.Miss.Play();
                     }
@@ -1109,7 +1109,7 @@ public class GameManager_tutorial : MonoBehaviour
             DataManager.getInstance.UpdateBestScore(score);
             //점수가 신기록 갱신일때
             UIManager.GameClear(true);
-            SA_Singleton<GooglePlayManager>.Instance.SubmitScoreById("LEADERBOARD_ID_PLACEHOLDER", score);
+            GooglePlayManager.Instance.SubmitScoreById("LEADERBOARD_ID_PLACEHOLDER", score);
 
 
         }
@@ -1118,7 +1118,7 @@ public class GameManager_tutorial : MonoBehaviour
             //점수가 신기록이 아닐때
             UIManager.GameClear(false);
         }
-        SA_Singleton<GooglePlayManager>.Instance.UnlockAchievementById("ACHIEVEMENT_ID_PLACEHOLDER");
+        GooglePlayManager.Instance.UnlockAchievementById("ACHIEVEMENT_ID_PLACEHOLDER");
         nowGameState = GAMESTATE.GAMECLEAR;
     }
 
@@ -1488,27 +1488,27 @@ public class GameManager_tutorial : MonoBehaviour
         if (0 <= this.mapList.Count && this.mapList.Count <= this.levelMapCount[0])
         {
             int dice = RandomMapSet(mapLevel1Prob);
-            this.mapList.Add((Instantiate(mapLevel1[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity) as GameObject).GetComponent<MapManager>());
+            this.mapList.Add(Instantiate(mapLevel1[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[0] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[1])
         {
             int dice = RandomMapSet(mapLevel2Prob);
-            this.mapList.Add((Instantiate(mapLevel2[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity) as GameObject).GetComponent<MapManager>());
+            this.mapList.Add(Instantiate(mapLevel2[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[1] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[2])
         {
             int dice = RandomMapSet(mapLevel3Prob);
-            this.mapList.Add((Instantiate(mapLevel3[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity) as GameObject).GetComponent<MapManager>());
+            this.mapList.Add(Instantiate(mapLevel3[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[2] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[3])
         {
             int dice = RandomMapSet(mapLevel4Prob);
-            this.mapList.Add((Instantiate(mapLevel4[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity) as GameObject).GetComponent<MapManager>());
+            this.mapList.Add(Instantiate(mapLevel4[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[3] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[4])
         {
             int dice = RandomMapSet(mapLevel5Prob);
-            this.mapList.Add((Instantiate(mapLevel5[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity) as GameObject).GetComponent<MapManager>());
+            this.mapList.Add(Instantiate(mapLevel5[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
     }
 
