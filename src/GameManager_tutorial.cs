@@ -322,9 +322,9 @@ public class GameManager_tutorial : MonoBehaviour
         nowGameState = GAMESTATE.COMING;
         StartCoroutine(TileDownInit(5));
 
-        foreach(MapManager a in this.mapList)
+        foreach(MapManager map in this.mapList)
         {
-            a.TransTree();
+            map.TransTree();
         }
 
         StartCoroutine(FirstHomeGainTree());
@@ -1461,16 +1461,16 @@ public class GameManager_tutorial : MonoBehaviour
             sumProb += mapLevelProb[i];
         }
         int dice = UnityEngine.Random.Range(0, sumProb);
-        int now = 0;
+        int checkPointSum = 0;
 
         for (int i = 0; i < mapLevelProb.Length; i++)
         {
-            if (now <= dice && dice < now + mapLevelProb[i])
+            if (checkPointSum <= dice && dice < checkPointSum + mapLevelProb[i])
             {
                 return i;
             }
 
-            now += mapLevelProb[i];
+            checkPointSum += mapLevelProb[i];
         }
 
         return mapLevelProb.Length - 1;
@@ -1487,28 +1487,28 @@ public class GameManager_tutorial : MonoBehaviour
         // 1 here.
         if (0 <= this.mapList.Count && this.mapList.Count <= this.levelMapCount[0])
         {
-            int dice = RandomMapSet(mapLevel1Prob);
-            this.mapList.Add(Instantiate(mapLevel1[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
+            int randomMapIndex = RandomMapSet(mapLevel1Prob);
+            this.mapList.Add(Instantiate(mapLevel1[randomMapIndex], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[0] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[1])
         {
-            int dice = RandomMapSet(mapLevel2Prob);
-            this.mapList.Add(Instantiate(mapLevel2[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
+            int randomMapIndex = RandomMapSet(mapLevel2Prob);
+            this.mapList.Add(Instantiate(mapLevel2[randomMapIndex], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[1] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[2])
         {
-            int dice = RandomMapSet(mapLevel3Prob);
-            this.mapList.Add(Instantiate(mapLevel3[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
+            int randomMapIndex = RandomMapSet(mapLevel3Prob);
+            this.mapList.Add(Instantiate(mapLevel3[randomMapIndex], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[2] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[3])
         {
-            int dice = RandomMapSet(mapLevel4Prob);
-            this.mapList.Add(Instantiate(mapLevel4[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
+            int randomMapIndex = RandomMapSet(mapLevel4Prob);
+            this.mapList.Add(Instantiate(mapLevel4[randomMapIndex], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
         else if (this.levelMapCount[3] < this.mapList.Count && this.mapList.Count <= this.levelMapCount[4])
         {
-            int dice = RandomMapSet(mapLevel5Prob);
-            this.mapList.Add(Instantiate(mapLevel5[dice], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
+            int randomMapIndex = RandomMapSet(mapLevel5Prob);
+            this.mapList.Add(Instantiate(mapLevel5[randomMapIndex], this.mapList[this.mapList.Count - 1].transform.position + new Vector3((mapList[mapList.Count - 1].width - 1) * 0.5f, 0, (mapList[mapList.Count - 1].height - 1) * 0.5f), Quaternion.identity).GetComponent<MapManager>());
         }
     }
 
