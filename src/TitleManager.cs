@@ -98,9 +98,8 @@ public class TitleManager : MonoBehaviour {
 			fade.DOFade (0.0f, 1.0f).OnComplete (fadeToInactive) ; 
 		}
 
-		// Language value 0 selects Korean. Any language other than Japanese or Chinese falls back
-		// to the English title.
-		if ((int)DataManager.getInstance.language == 0) {
+		// Any language other than Korean, Japanese or Chinese falls back to the English title.
+		if (DataManager.getInstance.language == Language.KOREA) {
 			titleKOR.SetActive (true);
 		} else if(DataManager.getInstance.language == Language.JAPAN) {
 			titleJAP.SetActive (true);
@@ -168,8 +167,6 @@ public class TitleManager : MonoBehaviour {
 				return;
 			}
 
-			GPLeaderBoard leadrboard = GooglePlayManager.Instance.GetLeaderBoard("YOUR_LEADERBOARD_ID");
-			
 			// Only a score above zero is submitted after loading.
 			if(DataManager.getInstance.bestScore > 0)
 				GooglePlayManager.Instance.SubmitScoreById("YOUR_LEADERBOARD_ID", DataManager.getInstance.bestScore);
