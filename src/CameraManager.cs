@@ -134,20 +134,20 @@ public class CameraManager : MonoBehaviour
 
     }
 
-    public void ShakeCamera(float time, float str, int bib)
+    public void ShakeCamera(float time, float str, int vibrato)
     {
 
-        mainCameraScript.DOShakeRotation(time, str, bib, 0);
+        mainCameraScript.DOShakeRotation(time, str, vibrato, 0);
 
     }
 
-    public void ShakeCameraPosition(float time, float str, int bib, float rand)
+    public void ShakeCameraPosition(float time, float str, int vibrato, float rand)
     {
 
         // Pauses other tweens on the Camera, such as a running size tween, so they don't compete
         // with the shake.
         mainCameraScript.DOPause();
-        mainCameraScript.DOShakePosition(time, str, bib, rand).OnComplete(()=>
+        mainCameraScript.DOShakePosition(time, str, vibrato, rand).OnComplete(()=>
         {
 
             CloseUpCameraEnd(4.0f, 2.0f);
